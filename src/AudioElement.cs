@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AudioElement : MonoBehaviour 
+{
+	void Awake () 
+    {
+        Destroy(gameObject, GetComponent<AudioSource>().clip.length);
+	}
+}

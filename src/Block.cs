@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class Block : MonoBehaviour 
+{
+    public Block()
+    { }
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+    }
+}

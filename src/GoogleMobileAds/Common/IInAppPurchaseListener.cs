@@ -1,0 +1,13 @@
+/*
+ * Internal callbacks that report finished in-app purchases and check product IDs.
+ */
+using GoogleMobileAds.Api;
+
+namespace GoogleMobileAds.Common
+{
+    internal interface IInAppPurchaseListener
+    {
+        void FireOnInAppPurchaseFinished(IInAppPurchaseResult result);
+        bool FireIsValidPurchase(string sku);
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class LevelPaintedBlocks : MonoBehaviour 
+{
+	public LevelPaintedBlocks()
+    {}
+
+	void Start () 
+	{
+	}
+	
+	void Update ()
+    {
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LevelPiecePageSelector : MonoBehaviour {
+	public BoxCollider collider_;
+	public bool moveType_ ;
+}

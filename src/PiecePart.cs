@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class PiecePart : MonoBehaviour {
+	public SpriteRenderer spriteRenderer_;
+}
