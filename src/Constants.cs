@@ -40,6 +40,13 @@ public class Constants {
 	public static float						levelsPerLine = Constants.canvasWidth / levelCellBounds;
 	public static Color						levelCellColorUnfinished = ConvertColor(242, 242, 242, 1);
 	public static Color						levelCellColorFinished = ConvertColor(212, 216, 255, 1);
+	public static float						levelCellAnimationSelectionTimeUp = 0.1f;
+	public static float						levelCellAnimationSelectionTimeDown = 0.1f;
+	public static Color						selectedLevelColor = ConvertColor(212, 216, 255, 1);
+	public static Color						unselectedLevelColor = ConvertColor(242, 242, 242, 1);
+	public static Color						whiteColor = ConvertColor(255, 255, 255, 1);
+	public static Color[]					cellColors = { ConvertColor(255, 112, 112, 1), ConvertColor(112, 192, 255, 1), ConvertColor(255, 214, 92, 1), ConvertColor(124, 214, 140, 1) };
+	public static bool						isTouch = false;
 	
 	//Menu vars p/ o funcionamento do cálculo
 	public static float 					test = -canvasToScreenWidth/2.0f;
@@ -79,6 +86,10 @@ public class Constants {
 			standardSize = 90.0f;
 
 		return standardSize * (Constants.dpi / 160);
+	}
+
+	public static Color GetCellColor(int _number){
+		return cellColors[Mathf.Abs(_number) % cellColors.Length];
 	}
 
 	public static Color ConvertColor(float r, float g, float b, float a = 1){

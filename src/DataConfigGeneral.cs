@@ -2,11 +2,13 @@
  * Holds all saved settings in one serializable entity, read from a binary file in the persistent
  * data folder the first time the singleton is used. getData returns the live cached object;
  * callers change it and then call UpdateData to rewrite the whole file. Loading accepts only the
- * three settings types. If no file exists, defaults are used and nothing is written until the
- * first save.
+ * settings types and the progress record they hold. If no file exists, defaults are used and
+ * nothing is written until the first save.
  */
 using System;
 using System.IO;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
@@ -54,18 +56,29 @@ public class DataConfigGeneral
 	private sealed class SettingsBinder : SerializationBinder
 	{
 		/// <summary>
-		/// Matched by full type name only; the assembly name from the stream is ignored.
+		/// Matched by full type name only; the assembly names from the stream, also those of generic
+		/// arguments, are ignored.
 		/// </summary>
 		private static readonly Type[] allowedTypes = new Type[] {
 			typeof(DataConfigGeneralEntity),
 			typeof(DataConfigAudio.DataConfigAudioEntity),
-			typeof(DataConfigLevels.DataConfigLevelsEntity)
+			typeof(DataConfigLevels.DataConfigLevelsEntity),
+			typeof(Dictionary<int, INKdPackageSave>),
+			typeof(KeyValuePair<int, INKdPackageSave>),
+			EqualityComparer<int>.Default.GetType(),
+			typeof(INKdPackageSave),
+			typeof(List<int>)
 		};
+
+		private static string WithoutAssemblies (string typeName)
+		{
+			return Regex.Replace (typeName, @", [^\[\]]*", "");
+		}
 
 		public override Type BindToType (string assemblyName, string typeName)
 		{
 			foreach (Type allowed in allowedTypes) {
-				if (allowed.FullName == typeName) {
+				if (WithoutAssemblies (allowed.FullName) == WithoutAssemblies (typeName)) {
 					return allowed;
 				}
 			}

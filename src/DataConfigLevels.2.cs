@@ -5,18 +5,13 @@
 using System;
 
 
-public class DataConfigLevels
+public partial class DataConfigLevels
 {
     public DataConfigLevels ()
     {
     }
-    [System.Serializable]
-	public class DataConfigLevelsEntity {
+	public partial class DataConfigLevelsEntity {
         public int currentLevelProgress;
 		public int progressLast;
-		public DataConfigLevelsEntity () {
-            progressLast = 0;
-            currentLevelProgress = 0;
-        }
     }
 }

@@ -1,14 +1,16 @@
 using System.Collections.Generic;
 
-public class DataConfigLevels {
+public partial class DataConfigLevels {
 	[System.Serializable]
-	public class DataConfigLevelsEntity
+	public partial class DataConfigLevelsEntity
 	{
 		public Dictionary<int, INKdPackageSave> value;
 
 		public DataConfigLevelsEntity()
 		{
 			value = new Dictionary<int, INKdPackageSave>();
+			progressLast = 0;
+			currentLevelProgress = 0;
 		}
 	}
 

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
 
 public class LevelSelectorController
 {
@@ -86,6 +88,15 @@ public class LevelSelectorController
 		return true;
 	}
 	
+	public static GameObject CreatePath(GameObject square, Vector2 localPosition)
+	{
+		GameObject path = new GameObject("Path");
+		path.AddComponent<Image>();
+		path.transform.SetParent(square.transform, false);
+		path.transform.localPosition = localPosition;
+		return path;
+	}
+
 	public static bool SetPackage(INKdPackage _package = null)
 	{
 		LevelSelectorController instance = getInstance();

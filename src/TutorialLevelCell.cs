@@ -15,6 +15,32 @@ public class TutorialLevelCell : MonoBehaviour
     {
         myNumber_ = _number;
         cleared_ = _isWhite;
+        if (cleared_)
+        {
+            gameObject.GetComponent<Image>().color = Constants.GetCellColor(myNumber_);
+        }
+        else
+        {
+            gameObject.GetComponent<Image>().color = Constants.whiteColor;
+        }
+    }
+
+    void OnMouseDown()
+    {
+        if (Constants.isTouch)
+        {
+            return;
+        }
+        MouseDown();
+    }
+
+    public void MouseDown()
+    {
+        if (cleared_)
+        {
+            SelectAnimation();
+            ListenersHolder.Notify("createLevelCells", myNumber_);
+        }
     }
 
     void SelectAnimation()

@@ -1,0 +1,5 @@
+/*
+ * Namespaces that scripts name in using lines; nothing is declared in them.
+ */
+namespace PaintOff { }
+namespace AOT { }
