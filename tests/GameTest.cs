@@ -109,8 +109,10 @@ public abstract class GameTest : IDisposable
 	protected void Solve()
 	{
 		Level level = LevelLoader.GetCurrentLevelLoaded(null);
-		foreach (Step step in level.steps_)
+		foreach (Step step in level.steps_) {
 			Stamp(step.pieceNumber_, step.colorNumber_, step.gridPositionNumber_ % level.gridSize_, step.gridPositionNumber_ / level.gridSize_);
+			TapMessages();
+		}
 	}
 
 	// The host in a process of its own on this test's data folder: a restart of the game.
