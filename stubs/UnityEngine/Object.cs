@@ -224,8 +224,6 @@ namespace UnityEngine {
 		public Vector3 localScale = Vector3.one;
 
 		public Transform parent { get { return parent_; } set { SetParent(value, true); } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		public Vector3 lossyScale {
 			get { return parent_ is null ? localScale : Vector3.Scale(parent_.lossyScale, localScale); }
