@@ -35,7 +35,12 @@ public class LevelDisplayHolder : MonoBehaviour {
 	}
 
 	public void CheckEndStartAnimation(){
-		StartCoroutine(ContinueAnimation());
+		if(this.allLoaded){
+			StartCoroutine(ContinueAnimation());
+		}
+		else{
+			this.initialAnimationFinished = true;
+		}
 	}
 
 	public object FinishEnterAnimation(object _param = null){

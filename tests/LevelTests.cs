@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -27,6 +29,20 @@ public class LevelTests : GameTest
 		Play("click Message", "wait 0.7");
 		Assert.Null(Find("Message"));
 		Assert.Equal(GameConstants.GameState.IDLE, GameConstants.gameState_);
+	}
+
+	[Fact]
+	public void TheLoadingHidesOnlyAfterEveryPartOfTheLevelHasLoaded()
+	{
+		float loaded = 0, hidden = 0;
+		var listeners = new Dictionary<string, Func<object, object>> {
+			{ "allGameObjectsLoaded", _ => loaded = Time.time },
+			{ "hideLoading", _ => hidden = Time.time }
+		};
+		ListenersHolder.Register(listeners);
+		Play("click Play", "wait 4");
+		ListenersHolder.DeRegister(listeners);
+		Assert.InRange(hidden - loaded, 0.5f, 1f);
 	}
 
 	[Fact]
