@@ -3,8 +3,8 @@
  * while the overlay is up. Show, reached through ListenersHolder as "showMessage", takes a
  * MessageObject, removes its first message and animates the overlay in. VerifyNextMessage moves on
  * only while the state is IDLE, and cross-fades to the next message. When the list is empty, Hide
- * scales the overlay away. When that tween ends, the optional notification is sent with
- * onComplete_ as its payload and input is unblocked.
+ * scales the overlay away. When that tween ends, input is unblocked and the optional notification
+ * is sent with onComplete_ as its payload.
  */
 using UnityEngine;
 using System.Collections;
@@ -138,13 +138,14 @@ public class MessageNotification : MonoBehaviour
 		// shorter text fade.
 		holder_.transform.DOScaleY(0f, 0.4f).OnComplete(delegate {
 			state_ = MessageNotificationState.HIDDEN; 
-			if(current_.notification_!=null){
-				ListenersHolder.Notify(current_.notification_, current_.onComplete_);
-			}
-			// The queue object is dropped before input is unblocked, so a listener that reacts to
-			// the notification sees no current message.
+			// The queue object is dropped and input unblocked before the notification, so a listener
+			// that shows another message keeps its queue and its blocked screen.
+			MessageObject hidden = current_;
 			current_ = null;
 			UnblockScreen();
+			if(hidden.notification_!=null){
+				ListenersHolder.Notify(hidden.notification_, hidden.onComplete_);
+			}
 		});
 	}
 	void Awake ()

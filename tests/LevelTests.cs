@@ -46,6 +46,22 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void AMessageShownWhenTheLastOneHidesKeepsTheScreenBlockedAndTapsAway()
+	{
+		var listeners = new Dictionary<string, Func<object, object>> {
+			{ "firstMessageRead", _ => ListenersHolder.Notify("showMessage", new MessageNotification.MessageObject(new List<string> { "second" })) }
+		};
+		ListenersHolder.Register(listeners);
+		MessageNotification.Instance.Show(new MessageNotification.MessageObject(new List<string> { "first" }, "firstMessageRead"));
+		Play("wait 1", "click Message", "wait 1");
+		ListenersHolder.DeRegister(listeners);
+		Assert.Equal("second", TextOf("MessageText"));
+		Assert.True(Find("MessageColliderBlocker") != null && Find("Message") != null);
+		Play("click Message", "wait 1");
+		Assert.Null(Find("Message"));
+	}
+
+	[Fact]
 	public void APieceDroppedOnTheGridPaintsItAndItsCountDrops()
 	{
 		OpenLevel(1, 1);
