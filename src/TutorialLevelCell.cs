@@ -69,7 +69,6 @@ public class TutorialLevelCell : MonoBehaviour
 
             go = pathToSquareIn_;
             
-            Image path = go.GetComponent<Image>();
             float degZ = 0f;
             Color colorPath = Constants.unselectedLevelColor;
             if (pathTo_ > 0 && pathTo_ < _number)
@@ -85,6 +84,7 @@ public class TutorialLevelCell : MonoBehaviour
                 colorPath = Constants.GetCellColor(pathTo_);
             }
 
+            Image path = go.GetComponent<Image>();
             path.color = colorPath;
             go.transform.rotation = Quaternion.Euler(0, 0, degZ);
             pathToSquareIn_.transform.localPosition = new Vector2();

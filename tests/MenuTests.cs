@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -88,5 +89,10 @@ public class MenuTests : GameTest
 		Play("touch 360 640", "release", "wait 4");
 		Assert.Equal("Level", Player.CurrentScene);
 		Assert.Equal(3, LevelSelectorController.GetCurrentLevelParams().stage_);
+
+		cell.mySquare_ = square;
+		cell.pathTo_ = 4;
+		typeof(TutorialLevelCell).GetMethod("SetPath", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cell, new object[] { 3, true });
+		Assert.Equal(Constants.GetCellColor(4), cell.pathFromSquareOut_.GetComponent<Image>().color);
 	}
 }
