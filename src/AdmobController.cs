@@ -40,8 +40,11 @@ public class AdmobController {
 	private void LoadNewInterstitialAd()
 	{
 		lastInterstitialLoadFailed_ = false;
-		// A new InterstitialAd object is built for every load. Handlers are attached before
-		// LoadAd, so the load result is always caught.
+		// A new InterstitialAd object is built for every load, and the previous one destroyed.
+		// Handlers are attached before LoadAd, so the load result is always caught.
+		if (interstitial_ != null) {
+			interstitial_.Destroy();
+		}
 		interstitial_ = new InterstitialAd(interstitialAdID_);
 		interstitialAdRequest_ = new AdRequest.Builder().Build();
 		interstitial_.AdLoaded += HandleInterstitialAdLoaded;

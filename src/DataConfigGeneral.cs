@@ -129,9 +129,9 @@ public class DataConfigGeneral
 		if (File.Exists (Application.persistentDataPath + fileName)){
 			BinaryFormatter bf = new BinaryFormatter ();
 			bf.Binder = new SettingsBinder ();
-			FileStream file = File.Open (Application.persistentDataPath + fileName, FileMode.Open);
-			// An exception here leaves the constructor, so the instance field stays null and the
-			// next call tries to load again.
+			using FileStream file = File.Open (Application.persistentDataPath + fileName, FileMode.Open);
+			// An exception here closes the file and leaves the constructor, so the instance field
+			// stays null and the next call tries to load again.
 			DataConfigGeneralEntity data = (DataConfigGeneralEntity)bf.Deserialize (file);
 			file.Close ();
 			_data = data;

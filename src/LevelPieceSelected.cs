@@ -84,6 +84,7 @@ public class LevelPieceSelected : MonoBehaviour {
 		waitingHide_ = true;
 		isVisible_ = false;
 		skipUpdate_ = false;
+		scaled_ = false;
 		
 		originalScale_ = preSpawningParts_.transform.localScale;
 		StartCoroutine(SetPiece(parts, levelPiece));

@@ -118,12 +118,12 @@ public class LevelsHolder : MonoBehaviour
                     LevelCell lvlCell = go.GetComponent<LevelCell>();
                     lvlCell.SetValue(levelNumber, package.IsLevelCleared(levelNumber));
                     listCell_.Add(lvlCell);
-                    ++levelNumber;
 
                     if (levelNumber == _levelPlayed)
                     {
                         extraMove = vec.y;
                     }
+                    ++levelNumber;
                 }
             }
         }

@@ -42,6 +42,8 @@ namespace GoogleMobileAds.Api
 
 		public bool IsLoaded() { return loaded; }
 
+		public void Destroy() { loaded = false; }
+
 		public void Show()
 		{
 			loaded = false;
