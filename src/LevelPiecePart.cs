@@ -35,11 +35,11 @@ public class LevelPiecePart : MonoBehaviour {
 			pieces_.Add (_piecePart);
 
 			// Min bounds
-			if (_yMin > position.x_) {
-				_yMin = position.x_;
+			if (_xMin > position.x_) {
+				_xMin = position.x_;
 			}
-			if (_xMin > position.y_) {
-				_xMin = position.y_;
+			if (_yMin > position.y_) {
+				_yMin = position.y_;
 			}
 			// Max bounds
 			if (_xMax < position.x_) {
@@ -50,7 +50,7 @@ public class LevelPiecePart : MonoBehaviour {
 			}
 		}
 
-		this.minBounds_ = new Vector2 (_yMin, _xMin);
+		this.minBounds_ = new Vector2 (_xMin, _yMin);
 		this.maxBounds_ = new Vector2 (_xMax, _yMax);
 
 		// Arrange the pieces to the left, bottom corner
