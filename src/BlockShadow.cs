@@ -28,12 +28,12 @@ public class BlockShadow : MonoBehaviour {
 	// Shows or hide the shadow
 	public void OnHover (bool _hover){
 		// Calculate real time
-		var time_ = (_hover ? 1f - GetCurrentTime () : GetCurrentTime ());
+		var currentTime = (_hover ? 1f - GetCurrentTime () : GetCurrentTime ());
 		transform.DOKill ();
-		if (time_ <= 0f) {
+		if (currentTime <= 0f) {
 			return;
 		}
-		var aux_ = _hover ? set_ : unset_;
-		transform.DOScale (aux_, time_ * Constants.dimTranstionTime);
+		var toScale = _hover ? set_ : unset_;
+		transform.DOScale (toScale, currentTime * Constants.dimTranstionTime);
 	}
 }

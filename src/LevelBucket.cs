@@ -50,10 +50,10 @@ public class LevelBucket : MonoBehaviour {
 				Vector3 newPos = this.transform.position;
 				newPos.y += 0.4f;
 
-				GameObject pBucketPrefab = Instantiate (this.particlePrefab_, newPos, Quaternion.identity) as GameObject;
-				pBucketPrefab.transform.Rotate(270, 0, 0);
-				pBucketPrefab.GetComponent<ParticleSystem>().startColor = this.color_;
-				pBucketPrefab.transform.SetParent(this.transform);
+				GameObject particle = Instantiate (this.particlePrefab_, newPos, Quaternion.identity) as GameObject;
+				particle.transform.Rotate(270, 0, 0);
+				particle.GetComponent<ParticleSystem>().startColor = this.color_;
+				particle.transform.SetParent(this.transform);
 
 				GameConstants.colorValue_ = this.colorValue_;
 				GameConstants.color_ = this.color_;

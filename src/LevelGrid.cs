@@ -76,17 +76,17 @@ public class LevelGrid : MonoBehaviour {
 				_position.z = 0;
 				// Hidden limits
 				if (y == -1 || y == size_ || x == -1 || x == size_) {
-					var blocks_ = Instantiate(blockHiddenPrefab_, _position, Quaternion.identity) as GameObject;
-					blocks_.transform.SetParent (this.transform, false);
+					var block_ = Instantiate(blockHiddenPrefab_, _position, Quaternion.identity) as GameObject;
+					block_.transform.SetParent (this.transform, false);
 				} else {
 					// Real grid
-					var blocks_ = Instantiate(blockPrefab_, _position, Quaternion.identity) as GameObject;
-					blocks_.transform.SetParent (this.transform, false);
+					var block_ = Instantiate(blockPrefab_, _position, Quaternion.identity) as GameObject;
+					block_.transform.SetParent (this.transform, false);
 					// Configure
-					var levelBlock_ = blocks_.GetComponent<LevelBlock>();
+					var levelBlock_ = block_.GetComponent<LevelBlock>();
 					levelBlock_.SetValues (x,y);
 					// Set list for easy access
-					listBlocks_.Add(blocks_);
+					listBlocks_.Add(block_);
 				}
 			}
 		}

@@ -47,7 +47,7 @@ public class LevelLoaderController : MonoBehaviour
     }
 
     private string[] loadingList_ = { "Loading", ".Loading.", "..Loading..", "...Loading..." };
-    private Sequence s;
+    private Sequence loadingSequence_;
     public object ShowLevelLoading(object _params = null)
     { 
         Color cTarget = Constants.textsColor;
@@ -66,10 +66,10 @@ public class LevelLoaderController : MonoBehaviour
         DOTween.ToAlpha(() => loadingText_.color, x =>
         loadingText_.color = x, 1f, .3f);
 
-        s = DOTween.Sequence();
+        loadingSequence_ = DOTween.Sequence();
 
         
-        s.AppendCallback(() =>
+        loadingSequence_.AppendCallback(() =>
         {
             quantityDots++;
             // Wraps the index to 0 through 3 so it stays inside loadingList_; the first pass shows
@@ -77,11 +77,11 @@ public class LevelLoaderController : MonoBehaviour
             quantityDots %= 4;
             loadingText_.text =  loadingList_[quantityDots];
         });
-        s.AppendInterval(.5f);
+        loadingSequence_.AppendInterval(.5f);
 
         // -1 repeats the callback-then-half-second cycle until Kill stops it.
-        s.SetLoops(-1);
-        s.Play();
+        loadingSequence_.SetLoops(-1);
+        loadingSequence_.Play();
 
         totalLoaded_ = 0;
         canCheck_ = true;
@@ -132,7 +132,7 @@ public class LevelLoaderController : MonoBehaviour
         {
         
             canCheck_ = false;
-            s.Kill(false);
+            loadingSequence_.Kill(false);
             StartCoroutine(NotifyLoaded());
 
 

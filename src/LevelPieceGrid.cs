@@ -39,8 +39,8 @@ public class LevelPieceGrid : MonoBehaviour {
 
 	// Changes the quantity of the selected part
 	public void ChangeQuantity (PieceChange _change){
-		var _aux = listBlocks_ [_change.index_];
-		var _piece = _aux.GetComponent<LevelPiece>();
+		var _pieceObject = listBlocks_ [_change.index_];
+		var _piece = _pieceObject.GetComponent<LevelPiece>();
 		_piece.ChangeQuantity (_change.quantity_);
 	}
 
@@ -106,13 +106,13 @@ public class LevelPieceGrid : MonoBehaviour {
 				_position.y = 0;
 				_position.z = 0;
 				// Create in screen
-				var _aux = Instantiate(piecePrefab_, _position, Quaternion.identity) as GameObject;
-				_aux.transform.SetParent (this.transform, false);
-				var _levelPiece = _aux.GetComponent<LevelPiece>();
+				var _pieceObject = Instantiate(piecePrefab_, _position, Quaternion.identity) as GameObject;
+				_pieceObject.transform.SetParent (this.transform, false);
+				var _levelPiece = _pieceObject.GetComponent<LevelPiece>();
 				_levelPiece.CreatePieceParts (_pieces [_index], _index);
 				_levelPiece.PaintPieceParts (GameConstants.color_);
 				// Save to list
-				listBlocks_.Add (_aux);
+				listBlocks_.Add (_pieceObject);
 				_index++;
 			}
 		}

@@ -29,9 +29,9 @@ public class LevelPiecePart : MonoBehaviour {
 			_position.z = 0;
 
 			// Create inside
-			var _aux = Instantiate(piecePart_, _position, Quaternion.identity) as GameObject;
-			_aux.transform.SetParent (this.transform, false);
-			var _piecePart = _aux.GetComponent<PiecePart>();
+			var _partObject = Instantiate(piecePart_, _position, Quaternion.identity) as GameObject;
+			_partObject.transform.SetParent (this.transform, false);
+			var _piecePart = _partObject.GetComponent<PiecePart>();
 			pieces_.Add (_piecePart);
 
 			// Min bounds

@@ -69,12 +69,12 @@ public class LevelPieceSelected : MonoBehaviour {
 	}
 
 	public System.Object SetSelectedParts(System.Object _params = null) {
-		var params_ = (LevelPieceBound) _params;
-		var preSpawningParts_ = params_.parts_;
+		var pieceBound = (LevelPieceBound) _params;
+		var preSpawningParts = pieceBound.parts_;
 		
-		var parts = Instantiate(preSpawningParts_, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+		var parts = Instantiate(preSpawningParts, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
 		parts.SetActive(false);
-		var levelPiece = parts.GetComponent<LevelPiecePart>();
+		var levelPiecePart = parts.GetComponent<LevelPiecePart>();
 		
 		// Set the parent transform. Lastly, so that it's not affect by the gui elements getting deactivated for a second.
 		parts.transform.SetParent(transform, false);
@@ -86,8 +86,8 @@ public class LevelPieceSelected : MonoBehaviour {
 		skipUpdate_ = false;
 		scaled_ = false;
 		
-		originalScale_ = preSpawningParts_.transform.localScale;
-		StartCoroutine(SetPiece(parts, levelPiece));
+		originalScale_ = preSpawningParts.transform.localScale;
+		StartCoroutine(SetPiece(parts, levelPiecePart));
 
 		return null;
 	}

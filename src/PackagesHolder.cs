@@ -102,15 +102,15 @@ public class PackagesHolder : MonoBehaviour
         levelText_.DOText(DataConfigLevels.GetPackage(package.packageUID_).TotalLevelsCleared() + "/" + package.totalLevels_, Constants.packageCellAnimationFadeTime);
         packageText_.DOText(package.packageName_, Constants.packageCellAnimationFadeTime);
         
-        foreach (var auxPackage in packageList_)
+        foreach (var cell in packageList_)
         {
-            if (auxPackage == pkCell)
+            if (cell == pkCell)
             {
-                auxPackage.AnimateSelection();
+                cell.AnimateSelection();
             }
             else
             {
-                auxPackage.AnimateFade();
+                cell.AnimateFade();
             }
         }
 
