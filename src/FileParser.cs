@@ -17,8 +17,8 @@ public class FileParser
             package.packageName_ = (string)packageJson["name"];
             package.description_ = (string)packageJson["description"];
             package.filePrefix_ = (string)packageJson["filePrefix"];
-            package.totalLevels_ = (int)packageJson["levels"].AsInt;
-            package.packageUID_ = (int)packageJson["packageUID"].AsInt;
+            package.totalLevels_ = packageJson["levels"].AsInt;
+            package.packageUID_ = packageJson["packageUID"].AsInt;
             list.Add(package);
         }
         return list;
@@ -45,9 +45,9 @@ public class FileParser
         foreach (var col in _levelJson["colorsTypes"].AsArray)
         {
             Color color = new Color();
-            color.r = ((float)col[0].AsInt) / 255f;
-            color.g = ((float)col[1].AsInt) / 255f;
-            color.b = ((float)col[2].AsInt) / 255f;
+            color.r = col[0].AsInt / 255f;
+            color.g = col[1].AsInt / 255f;
+            color.b = col[2].AsInt / 255f;
             color.a = 1;
 
             level.colorTypes_.Add(color);
@@ -56,7 +56,7 @@ public class FileParser
         //Colors
         foreach (var col in _levelJson["colors"].AsArray)
         {
-            int value = (int)col.AsInt;
+            int value = col.AsInt;
             level.colors_.Add(level.colorTypes_[value]);
             level.colorsValues_.Add(value);
         }
@@ -65,12 +65,12 @@ public class FileParser
         foreach (var pcs in _levelJson["pieces"].AsArray)
         {
             Piece piece = new Piece();
-            piece.initialQuantity_ = (int)pcs["quantity"].AsInt;
+            piece.initialQuantity_ = pcs["quantity"].AsInt;
             foreach (var pos in pcs["positions"].AsArray)
             {
                 GridPosition position = new GridPosition();
-                position.x_ = (int)pos[0].AsInt;
-                position.y_ = (int)pos[1].AsInt;
+                position.x_ = pos[0].AsInt;
+                position.y_ = pos[1].AsInt;
                 piece.blocks_.Add(position);
             }
             level.pieces_.Add(piece);
@@ -80,9 +80,9 @@ public class FileParser
         foreach (var stp in _levelJson["steps"].AsArray)
         {
             Step st = new Step();
-            st.pieceNumber_ = (int)stp["piece"].AsInt;
-            st.gridPositionNumber_ = (int)stp["position"].AsInt;
-            st.colorNumber_ = (int)stp["color"].AsInt;
+            st.pieceNumber_ = stp["piece"].AsInt;
+            st.gridPositionNumber_ = stp["position"].AsInt;
+            st.colorNumber_ = stp["color"].AsInt;
             level.steps_.Add(st);
         }
 

@@ -57,7 +57,7 @@ public class LevelBucket : MonoBehaviour {
 
 				GameConstants.colorValue_ = this.colorValue_;
 				GameConstants.color_ = this.color_;
-				ListenersHolder.Notify("paintSelectedPiece", this.color_);;
+				ListenersHolder.Notify("paintSelectedPiece", this.color_);
 			}
 		}
 	}

@@ -91,7 +91,7 @@ public class LevelDisplayHolder : MonoBehaviour {
 
 		Sequence displaySequence = DOTween.Sequence();
 
-		displaySequence.Append(this.transform.DOScale(new Vector3(1f, 1f, 1f), 0.25f).SetEase(Ease.OutBack)).OnComplete(this.CheckEndStartAnimation);;
+		displaySequence.Append(this.transform.DOScale(new Vector3(1f, 1f, 1f), 0.25f).SetEase(Ease.OutBack)).OnComplete(this.CheckEndStartAnimation);
 		this.Hide(false);
 		displaySequence.Play();
 

@@ -36,8 +36,8 @@ public class LevelPieceSelected : MonoBehaviour {
 					var touch = Input.touches[0];
 
 					if (touch.phase == TouchPhase.Stationary || touch.phase == TouchPhase.Moved) {
-                        position.x = (float)System.Math.Round((double)touch.position.x, 4);
-                        position.y = GameConstants.selectedPiecePadding + (float)System.Math.Round((double)touch.position.y, 4);
+                        position.x = (float)System.Math.Round(touch.position.x, 4);
+                        position.y = GameConstants.selectedPiecePadding + (float)System.Math.Round(touch.position.y, 4);
 						SetPosition(position);
 					}
 				} else {
