@@ -11,7 +11,6 @@ public class INKdPackageSave
         levels_ = new List<int>();
     }
 
-    //--------------- new methods ---------------
     public void PassLevel(int _level)
     {
         if (!IsLevelCleared(_level))

@@ -74,7 +74,7 @@ public class LevelLoaderController : MonoBehaviour
             quantityDots++;
             // Wraps the index to 0 through 3 so it stays inside loadingList_; the first pass shows
             // index 1, ".Loading.".
-            quantityDots %= 4;
+            quantityDots %= loadingList_.Length;
             loadingText_.text =  loadingList_[quantityDots];
         });
         loadingSequence_.AppendInterval(.5f);
